@@ -47,7 +47,7 @@ public static class Program
                 case "tap": Tap(word[1]); break;
                 case "down":
                 case "up":
-                    if (Find(word[1]) != null)
+                    if (Find(word[1]) != null && Scenes.ui.GetComponent<LevelSelectControl>() != null)
                         Scenes.ui.GetComponent<LevelSelectControl>().OnClickDownUp(word[0] == "down" ? "Down" : "Up", word[1].StartsWith("Button") ? word[1].Substring(6) : "cat");
                     break;
                 case "key": Input.keys.Add((KeyCode)Enum.Parse(typeof(KeyCode), word[1])); break;

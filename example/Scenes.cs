@@ -141,7 +141,6 @@ public static class Scenes
         GameObject suspension = Place(Make(name + "Suspension", body.transform), x, -0.75f);
         suspension.AddComponent<Rigidbody>().isKinematic = true;
         Suspension2D spring = suspension.AddComponent<Suspension2D>();
-        spring.Limit = 0.25f;
         spring.limitRenderer = Make(name + "Limit", body.transform).transform;
         GameObject wheel = Place(Make(name, body.transform), x, -0.75f);
         wheel.AddComponent<Rigidbody>();

@@ -5,7 +5,7 @@ using UnityEngine;
 /// compressed end and is not its child, so it stays put while the suspension moves.
 /// </summary>
 public class Suspension2D : MonoBehaviour {
-    public float Limit = 0.3f;
+    public float Limit = 0.25f;
     public Transform limitRenderer;
 
     public float Stroke
