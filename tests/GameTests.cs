@@ -42,6 +42,8 @@ public class GameTests : IDisposable
 
     private static Wheel2D[] Wheels() { return Truck().GetComponent<Vehicle2DParts>().wheels; }
 
+    private int Shown(string line) { return output.ToString().Split('\n').Count(l => l == line); }
+
     // J1
     [Fact]
     public void MenuTogglesSoundPlaysLogoOnceAndLeavesForTheLoadingScene()
@@ -66,7 +68,7 @@ public class GameTests : IDisposable
         Do("tap PlayButton");
         Assert.Equal("TruckSelection", db.getLoadingTag());
         Assert.Contains("scene LoadingSecene asked for", output.ToString());
-        Assert.Equal(4, output.ToString().Split('\n').Count(l => l.StartsWith("ad: AdMob interstitial shown")));
+        Assert.Equal(4, Shown("ad: AdMob interstitial shown"));
 
         Do("load 0", "key Escape");
         Assert.True(Application.quit);
@@ -138,10 +140,12 @@ public class GameTests : IDisposable
     [Fact]
     public void PauseStopsTimeAndResumeRetryHomeLeaveIt()
     {
-        Do("load 1", "frames 70", "key Escape", "frames 1");
+        Do("load 1", "frames 70");
+        output.GetStringBuilder().Clear();
+        Do("key Escape", "frames 1");
         Assert.NotNull(Get("PauseDialog"));
         Assert.Equal(0f, Time.timeScale);
-        Assert.Contains("ad: Unity Ads video shown", output.ToString());
+        Assert.Equal(1, Shown("ad: Unity Ads video shown"));
         string clock = Text("TimeText");
         Do("frames 120");
         Assert.Equal(clock, Text("TimeText"));
@@ -155,7 +159,10 @@ public class GameTests : IDisposable
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal("::0", Text("TimeText"));
 
-        Do("tap PauseButton", "tap HomeButton");
+        Do("tap PauseButton");
+        output.GetStringBuilder().Clear();
+        Do("tap HomeButton");
+        Assert.Equal(1, Shown("ad: AdMob interstitial shown"));
         Assert.Equal(0, Application.loadedLevel);
         Assert.NotNull(Get("MenuController"));
     }
@@ -164,7 +171,10 @@ public class GameTests : IDisposable
     [Fact]
     public void FinishWithMedalSavesUnlocksAndNextLoadsTheNextLevel()
     {
-        Do("load 1", "frames 130", "enter Medal", "enter Finish");
+        Do("load 1", "frames 130", "enter Medal");
+        output.GetStringBuilder().Clear();
+        Do("enter Finish");
+        Assert.Equal(1, Shown("ad: Unity Ads video shown"));
         Assert.Equal("Well Done! You have finished level.", Text("CompleteText"));
         Assert.NotNull(Get("MedalIcon"));
         Assert.Equal("true", db.getCompletedLevel(2));
@@ -303,17 +313,19 @@ public class GameTests : IDisposable
         string shown = output.ToString();
         Assert.Contains("ad: AdMob banner created", shown);
         Assert.Contains("ad: AdMob banner shown", shown);
-        Assert.Contains("ad: AdMob interstitial shown", shown);
-
-        output.GetStringBuilder().Clear();
-        AdManager.showUnityAd();
-        AdManager.showAdMobAd();
-        Assert.Equal("ad: Unity Ads video shown\nad: AdMob interstitial shown\n", output.ToString());
+        Assert.DoesNotContain("ad: AdMob interstitial shown", shown);
 
         Engine.Reset(prefs);
         output.GetStringBuilder().Clear();
         AdManager.showUnityAd();
+        AdManager.showUnityAd();
         Assert.Equal("ad: AdMob interstitial shown\n", output.ToString());
+
+        Program.Boot(prefs);
+        output.GetStringBuilder().Clear();
+        AdManager.showUnityAd();
+        AdManager.showAdMobAd();
+        Assert.Equal("ad: Unity Ads video shown\nad: AdMob interstitial shown\n", output.ToString());
     }
 
     // J12

@@ -27,6 +27,10 @@ public class AdManager : MonoBehaviour
     //定义AdMobPlugin类指针类型的字段
     public static AdMobPlugin admob;
 
+    // Set by showAdMobAd, so that only the interstitial it asks for is shown on loading; the one
+    // preloaded in Start stays cached for the fallback in showUnityAd.
+    private static bool showInterstitialOnLoad;
+
     #endregion
 
     #region UNITY
@@ -121,6 +125,7 @@ public class AdManager : MonoBehaviour
     /// This only requests the ad. Showing it happens later in HandleInterstitialLoaded.
     /// </summary>
     public static void showAdMobAd() {
+        showInterstitialOnLoad = true;
         admob.RequestInterstitial();
     }
 
@@ -136,9 +141,11 @@ public class AdManager : MonoBehaviour
     /// Interstitial 加载完毕，显示interstitial
     /// </summary>
     private void HandleInterstitialLoaded() {
-        // Every loaded interstitial is shown as soon as it loads. This means both the preload in
-        // Start and each call to showAdMobAd end in a display.
-        admob.ShowInterstitial();
+        // Only an interstitial asked for by showAdMobAd is shown as soon as it loads.
+        if (showInterstitialOnLoad) {
+            showInterstitialOnLoad = false;
+            admob.ShowInterstitial();
+        }
     }
     #endregion
 }

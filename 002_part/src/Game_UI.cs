@@ -221,7 +221,6 @@ public class Game_UI : MonoBehaviour {
         pauseDialog.SetActive(true);
         // With timeScale at 0, the timer coroutine stops too, so paused time is not counted.
         Time.timeScale = 0f;
-        AdManager.showUnityAd();
     }
 
     public void OnClickResume()
@@ -241,7 +240,6 @@ public class Game_UI : MonoBehaviour {
         isGamePaused = false;
         LevelCleared.isLevelComp = false;
         Application.LoadLevel(0); 
-        AdManager.showAdMobAd();
     }
 
     private void OnCompleteLevel()
@@ -269,7 +267,6 @@ public class Game_UI : MonoBehaviour {
         }
 
         Time.timeScale = 0f;
-        AdManager.showUnityAd();
     }
 	
 	public void OnClickNextLevel()

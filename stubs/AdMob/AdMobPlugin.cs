@@ -1,5 +1,5 @@
 // Stand-in for the AdMob Unity plugin (no ad service here): a request raises its Loaded event at once, and a
-// show prints a line.
+// show prints a line; an interstitial is shown once per load.
 using System;
 using UnityEngine;
 
@@ -22,10 +22,18 @@ public class AdMobPlugin : MonoBehaviour
 
     public void ShowBanner() { Console.WriteLine("ad: AdMob banner shown"); }
 
+    private bool interstitialLoaded;
+
     public void RequestInterstitial()
     {
+        interstitialLoaded = true;
         if (InterstitialLoaded != null) InterstitialLoaded();
     }
 
-    public void ShowInterstitial() { Console.WriteLine("ad: AdMob interstitial shown"); }
+    public void ShowInterstitial()
+    {
+        if (!interstitialLoaded) return;
+        interstitialLoaded = false;
+        Console.WriteLine("ad: AdMob interstitial shown");
+    }
 }
