@@ -126,6 +126,9 @@ public class GameTests : IDisposable
         Assert.Equal("01:15", Get("BestTimeBoard").GetComponent<TextMesh>().text);
         Assert.Equal("5", Get("CoinBoard").GetComponent<TextMesh>().text);
         Assert.StartsWith("00:02:", Text("TimeText"));
+        Engine.frameRate = 30f;
+        Do("load 7", "frames 65");
+        Assert.StartsWith("00:02:", Text("TimeText"));
         Assert.Equal(10f, Truck().transform.position.x);
         Assert.Equal((Camera.main.transform.position.x + 300f) * 0.001f, Get("DistanceMarker").transform.position.x);
 

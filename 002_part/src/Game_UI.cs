@@ -95,10 +95,10 @@ public class Game_UI : MonoBehaviour {
                 OnCompleteLevel();
             }
         }
-        // miliSec is a tick count from 1 to 60, not milliseconds, so the label reads like
+        // miliSec counts sixtieths of a second, not milliseconds, so the label reads like
         // "01:05:37".
-        timeText.text = minTime  +":" + secTime + ":" + miliSec;
-        finishTime.text = minTime + ":" + secTime + ":" + miliSec;
+        timeText.text = minTime  +":" + secTime + ":" + (int)miliSec;
+        finishTime.text = minTime + ":" + secTime + ":" + (int)miliSec;
         coinsShow.text = string.Empty + dbHelper.getCoins();
         // Maps camera x onto the marker: a camera at x 700 puts it at (700 + 300) * 0.001 = 1.
         distObj.transform.position = new Vector3(((Camera.main.transform.position.x + 300f) * 0.001f), distObj.transform.position.y, distObj.transform.position.z);
@@ -113,18 +113,18 @@ public class Game_UI : MonoBehaviour {
         // gameTime only ever increases, so this loop runs for the life of the object.
         while (gameTime >= 0 )
         {
-            // A wait shorter than a frame resumes about once per frame, so one gameTime step is 60
-            // resumes, roughly a second at 60 fps. The wait uses scaled time, so the clock stops
-            // while timeScale is 0.
+            // A wait shorter than a frame resumes about once per frame, and each resume adds that
+            // frame's scaled time, so one gameTime step is a second at any frame rate and the clock
+            // stops while timeScale is 0.
             yield return new WaitForSeconds(0.001f);
             if (!LevelCleared.isLevelComp)
             {
                 if (miliSec >= 60f)
                 {
-                    miliSec = 0f;
+                    miliSec -= 60f;
                     gameTime ++;
                 }
-                miliSec += 1f;
+                miliSec += Time.deltaTime * 60f;
 
                 // For example, gameTime 75 gives min 1 and sec 15, shown as "01:15".
                 int sec = gameTime % 60;
