@@ -50,9 +50,9 @@ public class Database {
         return ACCOUNT_URL;
     }
 	
-	public void setSelectedLevel(int truck)
+	public void setSelectedLevel(int level)
 	{
-        PlayerPrefs.SetInt(SELECTED_LEVEL_KEY, truck);
+        PlayerPrefs.SetInt(SELECTED_LEVEL_KEY, level);
 		PlayerPrefs.Save ();
 	}
 	

@@ -31,7 +31,7 @@ public class Game_UI : MonoBehaviour {
     public GameObject positionObj;
     public AudioClip btnSound;
     private Database dbHelper;
-    private string soundSate;
+    private string soundState;
     private GameObject gMonster;
     private string secTime = string.Empty;
     private string minTime = string.Empty;
@@ -45,7 +45,7 @@ public class Game_UI : MonoBehaviour {
     {
         dbHelper = new Database();
         levelSelected = dbHelper.getSelectedLevel();
-        soundSate = dbHelper.getSoundState();
+        soundState = dbHelper.getSoundState();
 
         int truck = dbHelper.getSelectedTruck();
         // Needs a prefab under Resources named "Monster" plus the truck number; for example, truck
@@ -65,11 +65,11 @@ public class Game_UI : MonoBehaviour {
             levelText.text =  string.Empty + levelSelected;
         }
 
-        if (soundSate == "Normal")
+        if (soundState == "Normal")
         {
             soundBtn.texture = soundGfx[0];
         }
-        else if (soundSate == "Silent")
+        else if (soundState == "Silent")
         {
             soundBtn.texture = soundGfx[1];
         }
@@ -293,16 +293,16 @@ public class Game_UI : MonoBehaviour {
 
         // Any other stored state leaves the toggle inert. The click plays only when switching on,
         // because playSoundOnClick checks the updated state.
-        if( soundSate == "Normal" )
+        if( soundState == "Normal" )
         {
             dbHelper.setSoundState("Silent"); 
-            soundSate = "Silent";
+            soundState = "Silent";
             soundBtn.texture = soundGfx[1];
         }
-        else if( soundSate == "Silent" )
+        else if( soundState == "Silent" )
         {
             dbHelper.setSoundState("Normal");
-            soundSate = "Normal";
+            soundState = "Normal";
             soundBtn.texture = soundGfx[0];
             playSoundOnClick(btnSound);
             AdManager.showAdMobAd();
@@ -316,7 +316,7 @@ public class Game_UI : MonoBehaviour {
 
     private void playSoundOnClick(AudioClip clip)
     {
-        if (soundSate == "Normal")
+        if (soundState == "Normal")
         {
             GetComponent<AudioSource>().PlayOneShot(clip);
         }
