@@ -3,7 +3,7 @@ using UnityEngine;
 public class LevelCleared : MonoBehaviour {
     public static bool isLevelComp = false;
     private Database dbHelper;
-    private string soundSate;
+    private string soundState;
 	void Start () {
         dbHelper = new Database();
         isLevelComp = false;
@@ -32,8 +32,7 @@ public class LevelCleared : MonoBehaviour {
                 }
                 if (Coin_Script.getMedal)
                 {
-                    int clevel = level + 1;
-                    dbHelper.setCompletedLevel(clevel);
+                    dbHelper.setCompletedLevel(level + 1);
                 }
             }
             isLevelComp = true;
