@@ -19,14 +19,14 @@ public class Vehicle2D : MonoBehaviour
 
 	
 	public float torque;
-    protected float _currentTorgue;
+    protected float _currentTorque;
     private float _speed;
 	
 	protected Vehicle2DParts _parts;
 
-    protected Rigidbody[] rigidbodys;
+    protected Rigidbody[] rigidbodies;
 
-    private Transform _serviceTransfrom;
+    private Transform _serviceTransform;
 
     private Vehicle2DModelStats _modelStats;
 
@@ -98,30 +98,30 @@ public class Vehicle2D : MonoBehaviour
         
     }
 
-    public Transform serviceTransfrom
+    public Transform serviceTransform
     {
         get {
-            if (_serviceTransfrom == null)
+            if (_serviceTransform == null)
             {
-                _serviceTransfrom = transform.FindChild("Service");
-				if(_serviceTransfrom == null)
+                _serviceTransform = transform.FindChild("Service");
+				if(_serviceTransform == null)
 				{
-					_serviceTransfrom = new GameObject("Service").GetComponent<Transform>();
-					_serviceTransfrom.parent = gameObject.transform;
-					_serviceTransfrom.localScale = Vector3.one;
-					_serviceTransfrom.localPosition = Vector3.zero;
+					_serviceTransform = new GameObject("Service").GetComponent<Transform>();
+					_serviceTransform.parent = gameObject.transform;
+					_serviceTransform.localScale = Vector3.one;
+					_serviceTransform.localPosition = Vector3.zero;
 				}
             }
-            return _serviceTransfrom;
+            return _serviceTransform;
         }
     }
 
-    public bool serviceOjectRenderer
+    public bool serviceObjectRenderer
     {
         get { return COM.renderer.enabled; }
         set
         {
-            Renderer[] rens = serviceTransfrom.GetComponentsInChildren<Renderer>();
+            Renderer[] rens = serviceTransform.GetComponentsInChildren<Renderer>();
             foreach (var ren in rens)
             {
                 ren.enabled = value;
@@ -129,20 +129,20 @@ public class Vehicle2D : MonoBehaviour
         }
 
     }
-    public float currentTorgue { get { return _currentTorgue; } }
+    public float currentTorque { get { return _currentTorque; } }
     public float speed { get { return _speed; } }
 
 	#endregion
 
-	#region Enterface
+	#region Interface
 
     public virtual void Awake()
     {
         SmoothFollow.moveCamera = false;
         #if UNITY_EDITOR
-        if (serviceTransfrom.GetComponentInChildren<SpriteRenderer>()!=null)
+        if (serviceTransform.GetComponentInChildren<SpriteRenderer>()!=null)
         {
-            foreach (var rend in serviceTransfrom.GetComponentsInChildren<SpriteRenderer>())
+            foreach (var rend in serviceTransform.GetComponentsInChildren<SpriteRenderer>())
             {
                 rend.hideFlags = HideFlags.HideInHierarchy;
             
@@ -159,17 +159,17 @@ public class Vehicle2D : MonoBehaviour
 		{
 		#endif
 
-            List<Rigidbody> bodys = new List<Rigidbody>();
-            rigidbodys = GetComponentsInChildren<Rigidbody>();
-            foreach (var body in rigidbodys)
+            List<Rigidbody> bodies = new List<Rigidbody>();
+            rigidbodies = GetComponentsInChildren<Rigidbody>();
+            foreach (var body in rigidbodies)
             {
                 if (body.isKinematic != true)
                 {
-                    bodys.Add(body);
+                    bodies.Add(body);
                 }
             }
-            rigidbodys = bodys.ToArray();
-		    ApplayLimitations();
+            rigidbodies = bodies.ToArray();
+		    ApplyLimitations();
 		#if UNITY_EDITOR
 		}
 		#endif
@@ -193,7 +193,7 @@ public class Vehicle2D : MonoBehaviour
 	{
         foreach (var wheel in parts.wheels)
         {
-            wheel.SetTorgue(_currentTorgue);
+            wheel.SetTorque(_currentTorque);
 
         }
         CalmSpeed();
@@ -207,7 +207,7 @@ public class Vehicle2D : MonoBehaviour
 
     public void SetTorque(float power)
     {
-         _currentTorgue = power * torque;
+         _currentTorque = power * torque;
     }
     public void SetTilt(float power)
     {
@@ -216,7 +216,7 @@ public class Vehicle2D : MonoBehaviour
 
     public void CalmSpeed()
     {
-        foreach (var body in rigidbodys)
+        foreach (var body in rigidbodies)
         {
 
             body.velocity = Vector3.ClampMagnitude(body.velocity, maxSpeed);
@@ -240,7 +240,7 @@ public class Vehicle2D : MonoBehaviour
         }
     }
 
-    protected virtual void ApplayLimitations()
+    protected virtual void ApplyLimitations()
     {
         physics.centerOfMass = COM.localPosition;
         physics.maxAngularVelocity = maxAngularVelocity;

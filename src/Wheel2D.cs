@@ -7,7 +7,7 @@ public class Wheel2D : MonoBehaviour
 
 	private PhysicMaterial _wheelMaterial;
 	private Rigidbody _physics;
-    private bool _IsOnBreak;
+    private bool _IsOnBrake;
     private Collider _wheelCollider;
     private Suspension2D _suspension;
     private ConfigurableJoint _wheelJoint;
@@ -141,8 +141,8 @@ public class Wheel2D : MonoBehaviour
         }
     }
 
-    public bool IsOnBreak{
-        get{ return _IsOnBreak;}
+    public bool IsOnBrake{
+        get{ return _IsOnBrake;}
     }
 	#endregion
 		
@@ -179,9 +179,9 @@ public class Wheel2D : MonoBehaviour
 	/// <summary>
 	/// Применяет к колесу крутящий момент
 	/// </summary>
-	public void SetTorgue (float torque)
+	public void SetTorque (float torque)
 	{
-        if (IsConnectedToEngine && !IsOnBreak)
+        if (IsConnectedToEngine && !IsOnBrake)
         {
             physics.AddTorque(Vector3.back * torque);
         }
@@ -191,14 +191,14 @@ public class Wheel2D : MonoBehaviour
     public void Lock()
     {
         physics.constraints = RigidbodyConstraints.FreezeRotationZ;
-        _IsOnBreak = true;
+        _IsOnBrake = true;
       
     }
 
     public void Release()
     {
         physics.constraints = RigidbodyConstraints.None;
-        _IsOnBreak = false;
+        _IsOnBrake = false;
     }
     public void SetName(string wheelName)
     {

@@ -260,9 +260,9 @@ public class GameTests : IDisposable
         Do("load 1", "axis Horizontal 1", "frames 30");
         V2DInputController.handBrake = true;
         Do("frames 30");
-        Assert.All(Wheels(), w => Assert.True(w.IsOnBreak));
+        Assert.All(Wheels(), w => Assert.True(w.IsOnBrake));
         Assert.All(Wheels(), w => Assert.Equal(0f, w.angularSpeed));
-        Assert.Equal(0f, Truck().GetComponent<Vehicle2D>().currentTorgue);
+        Assert.Equal(0f, Truck().GetComponent<Vehicle2D>().currentTorque);
     }
 
     // J8
