@@ -97,21 +97,21 @@ public class InfiniteTerrain : MonoBehaviour {
         int offsetX = 0;
         int offsetZ = 0; 
 
-        for(int z=0;z<3;z++)
+        for(int x=0;x<3;x++)
         {
-            for(int x=0;x<3;x++)
+            for(int z=0;z<3;z++)
             {
                 // Both bounds are inclusive, so on a shared edge the first tile in loop order
                 // wins. Height is ignored.
-                if(playerLoc.x >= this._terrainGrid[z,x].transform.position.x && playerLoc.x <= this._terrainGrid[z,x].transform.position.x + this._terrainGrid[z,x].terrainData.size.x)//Check if we're in the active terrain based on the X value.
+                if(playerLoc.x >= this._terrainGrid[x,z].transform.position.x && playerLoc.x <= this._terrainGrid[x,z].transform.position.x + this._terrainGrid[x,z].terrainData.size.x)//Check if we're in the active terrain based on the X value.
                 {
-                    if(playerLoc.z >= this._terrainGrid[z,x].transform.position.z && playerLoc.z <= this._terrainGrid[z,x].transform.position.z + this._terrainGrid[z,x].terrainData.size.z)//Now check the active terrain based off of the Z value.
+                    if(playerLoc.z >= this._terrainGrid[x,z].transform.position.z && playerLoc.z <= this._terrainGrid[x,z].transform.position.z + this._terrainGrid[x,z].terrainData.size.z)//Now check the active terrain based off of the Z value.
                     {
-                        activeTer = this._terrainGrid[z,x];
+                        activeTer = this._terrainGrid[x,z];
                         // This is the shift that brings the found tile to [1,1]. A player in [2,1]
                         // gives offsetX -1 and offsetZ 0.
-                        offsetX = 1 - z;//Sets the offset for the grid rearrange
-                        offsetZ = 1 - x;//Sets the offset for the grid rearrange
+                        offsetX = 1 - x;//Sets the offset for the grid rearrange
+                        offsetZ = 1 - z;//Sets the offset for the grid rearrange
                         break;
                     }
                 }
@@ -125,26 +125,26 @@ public class InfiniteTerrain : MonoBehaviour {
         if(activeTer != this._terrainGrid[1,1])//If we have reached the boundary of the center terrain.
         {
             Terrain[,] tmpGrid = new Terrain[3,3];
-            for(int z=0;z<3;z++)
+            for(int x=0;x<3;x++)
             {
-                for(int x = 0; x<3;x++)
+                for(int z = 0; z<3;z++)
                 {
                     // Offsets are only -1, 0 or 1, so one wrap step acts as modulo 3. With offsetX
                     // -1, column 2 becomes 1 and column 0 wraps to 2, so the tiles left behind
                     // move ahead of the player.
-                    int newX = z + offsetX;
+                    int newX = x + offsetX;
                     if(newX < 0)//Don't allow a value outside the array bounds
                         newX = 2;
                     else if(newX>2)
                         newX = 0;
 
-                    int newZ = (x + offsetZ);
+                    int newZ = (z + offsetZ);
                     if(newZ < 0)//Don't allow a value outside the array bounds
                         newZ = 2;
                     else if (newZ > 2)
 
                         newZ = 0;
-                    tmpGrid[newX,newZ] = this._terrainGrid[z,x];//We set the temp array using the new offset values
+                    tmpGrid[newX,newZ] = this._terrainGrid[x,z];//We set the temp array using the new offset values
                 }
             }
             this._terrainGrid = tmpGrid;//Set the terrain array to the new rearranged array
