@@ -19,7 +19,7 @@ public class Game_UI : MonoBehaviour {
     public GameObject dialogPanel;
     public GameObject pauseDialog;
     public GameObject compDialog;
-    private float miliSec;
+    private float sixtieths;
     public GameObject distObj;
     public GameObject medalObj;
     public static bool isGamePaused = false;
@@ -95,10 +95,10 @@ public class Game_UI : MonoBehaviour {
                 OnCompleteLevel();
             }
         }
-        // miliSec counts sixtieths of a second, not milliseconds, so the label reads like
+        // The third field counts sixtieths of a second, so the label reads like
         // "01:05:37".
-        timeText.text = minTime  +":" + secTime + ":" + (int)miliSec;
-        finishTime.text = minTime + ":" + secTime + ":" + (int)miliSec;
+        timeText.text = minTime  +":" + secTime + ":" + (int)sixtieths;
+        finishTime.text = minTime + ":" + secTime + ":" + (int)sixtieths;
         coinsShow.text = string.Empty + dbHelper.getCoins();
         // Maps camera x onto the marker: a camera at x 700 puts it at (700 + 300) * 0.001 = 1.
         distObj.transform.position = new Vector3(((Camera.main.transform.position.x + 300f) * 0.001f), distObj.transform.position.y, distObj.transform.position.z);
@@ -119,12 +119,12 @@ public class Game_UI : MonoBehaviour {
             yield return new WaitForSeconds(0.001f);
             if (!LevelCleared.isLevelComp)
             {
-                if (miliSec >= 60f)
+                if (sixtieths >= 60f)
                 {
-                    miliSec -= 60f;
+                    sixtieths -= 60f;
                     gameTime ++;
                 }
-                miliSec += Time.deltaTime * 60f;
+                sixtieths += Time.deltaTime * 60f;
 
                 // For example, gameTime 75 gives min 1 and sec 15, shown as "01:15".
                 int sec = gameTime % 60;
