@@ -44,7 +44,6 @@ public class GameTests : IDisposable
 
     private int Shown(string line) { return output.ToString().Split('\n').Count(l => l == line); }
 
-    // J1
     [Fact]
     public void MenuTogglesSoundPlaysLogoOnceAndLeavesForTheLoadingScene()
     {
@@ -74,7 +73,6 @@ public class GameTests : IDisposable
         Assert.True(Application.quit);
     }
 
-    // J2
     [Fact]
     public void LevelSelectOpensUnlockedLevelsAndLightsTheHighest()
     {
@@ -113,7 +111,6 @@ public class GameTests : IDisposable
         Assert.NotNull(Get("Lock2"));
     }
 
-    // J3
     [Fact]
     public void HudShowsLevelBestTimeCoinsClockAndSpawnsTheTruck()
     {
@@ -139,7 +136,6 @@ public class GameTests : IDisposable
         Assert.Equal("SoundOn", Get("SoundButton").GetComponent<GUITexture>().texture.name);
     }
 
-    // J4
     [Fact]
     public void PauseStopsTimeAndResumeRetryHomeLeaveIt()
     {
@@ -170,7 +166,6 @@ public class GameTests : IDisposable
         Assert.NotNull(Get("MenuController"));
     }
 
-    // J5
     [Fact]
     public void FinishWithMedalSavesUnlocksAndNextLoadsTheNextLevel()
     {
@@ -215,7 +210,6 @@ public class GameTests : IDisposable
         Assert.Equal(2, db.getBestTime(1));
     }
 
-    // J6
     [Fact]
     public void CoinsAddToSavedCoinsOnceAndTheMedalIsTaken()
     {
@@ -232,7 +226,6 @@ public class GameTests : IDisposable
         Assert.Null(Get("Medal"));
     }
 
-    // J7
     [Fact]
     public void GasSpinsTheWheelsUpToTheirCapAndTiltsTheBody()
     {
@@ -265,7 +258,6 @@ public class GameTests : IDisposable
         Assert.Equal(0f, Truck().GetComponent<Vehicle2D>().currentTorque);
     }
 
-    // J8
     [Fact]
     public void MainCameraFollowsTheTruckAndItsHeightOnlyInACave()
     {
@@ -280,7 +272,6 @@ public class GameTests : IDisposable
         Assert.Equal(22f, Camera.main.transform.position.y, 0);
     }
 
-    // J9
     [Fact]
     public void TerrainTilesMoveAheadWhenThePlayerCrossesIntoAnotherTile()
     {
@@ -293,7 +284,6 @@ public class GameTests : IDisposable
         Assert.Equal(new[] { -100f, 400f, 900f }, columns());
     }
 
-    // J10
     [Fact]
     public void ExplosionSoundsOnlyWithSoundOnAndIsGoneAfterASecond()
     {
@@ -309,7 +299,6 @@ public class GameTests : IDisposable
         Assert.DoesNotContain("sound: ExplosionSound", output.ToString());
     }
 
-    // J11
     [Fact]
     public void AdsShowBannerAndInterstitialAndFallBackToAdMob()
     {
@@ -331,7 +320,6 @@ public class GameTests : IDisposable
         Assert.Equal("ad: Unity Ads video shown\nad: AdMob interstitial shown\n", output.ToString());
     }
 
-    // J12
     [Fact]
     public void AirpushCallbacksLogTheirMessage()
     {
@@ -340,7 +328,6 @@ public class GameTests : IDisposable
         Assert.Contains("log: Publisher Call back called:none\n", output.ToString());
     }
 
-    // J13
     [Fact]
     public void SavedProgressSurvivesARestart()
     {
@@ -363,7 +350,6 @@ public class GameTests : IDisposable
         Assert.Equal("LoadLevel", db.getLoadingTag());
     }
 
-    // J14
     [Fact]
     public void VehicleTuningReachesBodyWheelsAndSuspensions()
     {
